@@ -1,5 +1,5 @@
 using UnityEngine;
-using SocialManager;
+using static SocialManager;
 
 public class GameStateManager
 {
@@ -85,7 +85,7 @@ public class GameStateManager
         // this round beats the saved record.
         if (highScore > playerData.highScore)
         {
-            SocialManager.SocialManager.Instance.ReportTopScore(highScore);
+            SocialManager.Instance.ReportTopScore(highScore);
         }
 
         SavePlayerData();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using UnityEngine.Purchasing;
-using SocialManager;
+using static SocialManager;
 
 public class IAPManager : MonoBehaviour, IStoreListener
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SocialManager;
+using static SocialManager;
 
 public class SelectManager : MonoBehaviour
 {

@@ -86,7 +86,7 @@ public class SocialManager : MonoBehaviour
     #region Leaderboard - Score
     public void ReportTopScore(long score)
     {
-        ReportScoreAndroid(score, "YOUR_LEADERBOARD_ID");
+        ReportScoreAndroid(score, CarsGPGSIds.leaderboard_najlepsze_wyniki);
     }
 
     void ReportScoreAndroid(long score, string leaderboardID)
@@ -135,7 +135,7 @@ public class SocialManager : MonoBehaviour
         if (Social.localUser.authenticated)
         {
 
-            PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(CarsGPGSIds.leaderboard_najlepsze_wyniki);
         }
     }
 
@@ -188,7 +188,7 @@ public class SocialManager : MonoBehaviour
             // count exactly two. The default car presumably makes one.
             if (carManager.BoughtCarsCount == 2)
             {
-                UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_01");
+                UnlockAchievementAndroid(CarsGPGSIds.achievement_autostarter);
                 Debug.Log("Achievement Autostarter");
             }
         }
@@ -197,7 +197,7 @@ public class SocialManager : MonoBehaviour
         {
             if (roadManager.BoughtRoadsCount == 2)
             {
-                UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_02");
+                UnlockAchievementAndroid(CarsGPGSIds.achievement_dziewicza_droga);
                 Debug.Log("Achievement The virgin road");
             }
         }
@@ -208,43 +208,43 @@ public class SocialManager : MonoBehaviour
         /// </summary>
         public void AllCars()
         {
-            IncrementAchievementAndroid("YOUR_ACHIEVEMENT_ID_03", 1);
+            IncrementAchievementAndroid(CarsGPGSIds.achievement_samochodowe_szalestwo, 1);
             Debug.Log("Achievement Car madness");
         }
 
         public void AllRoads()
         {
-            IncrementAchievementAndroid("YOUR_ACHIEVEMENT_ID_04", 1);
+            IncrementAchievementAndroid(CarsGPGSIds.achievement_wszystkie_drogi_prowadz_do_, 1);
             Debug.Log("Achievement All the roads lead to...");
         }
 
         public void UnlockAll()
         {
-            IncrementAchievementAndroid("YOUR_ACHIEVEMENT_ID_05", 1);
+            IncrementAchievementAndroid(CarsGPGSIds.achievement_pena_moc, 1);
             Debug.Log("Achievement Full power");
         }
 
         public void SilverBox()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_06");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_zauwaalne_przyspieszenie);
             Debug.Log("Achievement Noticeable speed up");
         }
 
         public void GoldenBox()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_07");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_intensywna_akceleracja);
             Debug.Log("Achievement Intensive acceleration");
         }
 
         public void TurboBox()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_08");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_peen_zryw);
             Debug.Log("Achievement Full upsurge");
         }
 
         public void NitroBox()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_09");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_gaz_do_dechy);
             Debug.Log("Achievement Hit the gas");
         }
 
@@ -277,19 +277,19 @@ public class SocialManager : MonoBehaviour
 
         private void ScorePoints1K()
         {
-            RevealAchievementAndroid("YOUR_ACHIEVEMENT_ID_11");
+            RevealAchievementAndroid(CarsGPGSIds.achievement_utalentowany_amator);
             Debug.Log("Achievement Driver with potential");
         }
 
         private void ScorePoints10K()
         {
-            RevealAchievementAndroid("YOUR_ACHIEVEMENT_ID_12");
+            RevealAchievementAndroid(CarsGPGSIds.achievement_dowiadczony_rajdowiec);
             Debug.Log("Achievement Talented amateur");
         }
 
         private void ScorePoints50K()
         {
-            RevealAchievementAndroid("YOUR_ACHIEVEMENT_ID_13");
+            RevealAchievementAndroid(CarsGPGSIds.achievement_nieokieznany_weteran);
             Debug.Log("Achievement Experienced racer");
 
         }
@@ -307,22 +307,22 @@ public class SocialManager : MonoBehaviour
         {
             if (oldTotalScore < totalLimit1)
             {
-                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit1, "YOUR_ACHIEVEMENT_ID_10");
+                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit1, CarsGPGSIds.achievement_kierowca_z_potencjaem);
             }
 
             if (oldTotalScore < totalLimit2)
             {
-                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit2, "YOUR_ACHIEVEMENT_ID_11");
+                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit2, CarsGPGSIds.achievement_utalentowany_amator);
             }
 
             if (oldTotalScore < totalLimit3)
             {
-                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit3, "YOUR_ACHIEVEMENT_ID_12");
+                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit3, CarsGPGSIds.achievement_dowiadczony_rajdowiec);
             }
 
             if (oldTotalScore < totalLimit4)
             {
-                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit4, "YOUR_ACHIEVEMENT_ID_13");
+                IncrementTotalScore(oldTotalScore, newTotalScore, totalLimit4, CarsGPGSIds.achievement_nieokieznany_weteran);
             }
         }
 
@@ -379,29 +379,29 @@ public class SocialManager : MonoBehaviour
         /// </summary>
         private void GameScore50()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_14");
-            RevealAchievementAndroid("YOUR_ACHIEVEMENT_ID_15");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_znawca_zakrtw);
+            RevealAchievementAndroid(CarsGPGSIds.achievement_zwinny_drifter);
             Debug.Log("Achievement Turn connoisseur");
 
         }
 
         private void GameScore100()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_15");
-            RevealAchievementAndroid("YOUR_ACHIEVEMENT_ID_16");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_zwinny_drifter);
+            RevealAchievementAndroid(CarsGPGSIds.achievement_zwrotny_profesjonalista);
             Debug.Log("Achievement Agile drifter");
         }
 
         private void GameScore250()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_16");
-            RevealAchievementAndroid("YOUR_ACHIEVEMENT_ID_17");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_zwrotny_profesjonalista);
+            RevealAchievementAndroid(CarsGPGSIds.achievement_nieuchwytny_mistrz_kierownicy);
             Debug.Log("Achievement Manoeuvrable proffesional");
         }
 
         private void GameScore500()
         {
-            UnlockAchievementAndroid("YOUR_ACHIEVEMENT_ID_17");
+            UnlockAchievementAndroid(CarsGPGSIds.achievement_nieuchwytny_mistrz_kierownicy);
             Debug.Log("Achievement Imponderable master of the wheel");
         }
 
@@ -485,7 +485,7 @@ public class SocialManager : MonoBehaviour
 
         private void LoadFromLocal()
         {
-            GameStateManager.Instance.UpdatePlayerData(Serializer.Load<PlayerData>(PlayerPrefs.GetString("PlayerData")), false);
+            GameStateManager.Instance.UpdatePlayerData(GameStateManager.Instance.LoadPlayerData(true), false);
         }
 
         private void SaveToLocal()
