@@ -83,7 +83,6 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; internal set; }
         public string storeSpecificId { get; internal set; }
-        public ProductType type { get; internal set; }
     }
 
     public class Product
@@ -129,7 +128,7 @@ namespace UnityEngine.Purchasing
             string store = Application.platform == RuntimePlatform.Android ? "GooglePlay"
                 : Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer ? "AppleAppStore" : null;
             string storeId = store != null && storeIDs.byStore.TryGetValue(store, out string found) ? found : id;
-            ProductDefinition definition = new ProductDefinition { id = id, storeSpecificId = storeId, type = type };
+            ProductDefinition definition = new ProductDefinition { id = id, storeSpecificId = storeId };
             products.all.Add(new Product { definition = definition, availableToPurchase = true });
             return this;
         }
