@@ -38,7 +38,9 @@ public class MenuTests
         Assert.Equal(Car.DRIFT_CAR, Play.Saved().selectedCarType);
         Play.Tap("Start");
         Assert.True(Play.Shown("DriftCar(Clone)"));
-        Assert.Contains("[sound] Sounds/Cars/DriftCar", Enumerable.Range(0, 150).Select(i => { Engine.Frame(); return Engine.Printed.Last(); }));
+        Play.Car.transform.position = new Vector3(100, -5.6f, 0);
+        Engine.Run(2.1f);
+        Assert.Contains("[sound] Sounds/Cars/DriftCar", Engine.Printed);
     }
 
     [Fact]
