@@ -286,12 +286,6 @@ namespace UnityEngine
 
     public class Coroutine : YieldInstruction
     {
-        internal readonly Func<bool> Done;
-
-        internal Coroutine(Func<bool> done)
-        {
-            Done = done;
-        }
     }
 
     public class AsyncOperation : YieldInstruction

@@ -41,7 +41,6 @@ public class RoundTests
         Play.Boot();
         Play.Round();
         Play.Car.transform.position = new Vector3(100, -5.6f, 0);
-        HashSet<Obstacle> seen = new HashSet<Obstacle>();
         bool reused = false, balls = false, longs = false;
         Dictionary<Obstacle, bool> wasActive = new Dictionary<Obstacle, bool>();
         while (Play.Points < 45)
