@@ -121,6 +121,15 @@ public static class GameHost
             if (slider != null)
                 lines.Add(g.name + " = " + slider.value.ToString("0.###", CultureInfo.InvariantCulture));
         }
+        foreach (GameObject g in Engine.Objects)
+        {
+            SpriteRenderer drawn = g.activeInHierarchy ? g.GetComponent<SpriteRenderer>() : null;
+            if (drawn == null)
+                continue;
+            Vector3 at = g.transform.position;
+            lines.Add(g.name + (drawn.sprite != null ? " (" + drawn.sprite.name + ")" : "") + " at "
+                + at.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + at.y.ToString("0.0", CultureInfo.InvariantCulture));
+        }
         return lines;
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Play Games service on a device: sign-in succeeds; it keeps each leaderboard's
-// best and each achievement's state, which the two UIs print; saved games are files in
-// Application.persistentDataPath/cloud (in memory where no folder is set), with a version each, so
-// that a commit from a stale open is kept as an unmerged copy for the next open to resolve.
+// best and each achievement's state, which the two UIs print, in leaderboards.txt and
+// achievements.txt; saved games are files beside them in Application.persistentDataPath/cloud (all
+// in memory where no folder is set), with a version each, so that a commit from a stale open is
+// kept as an unmerged copy for the next open to resolve.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,6 +54,15 @@ namespace GooglePlayGames.Native
         public NativeClient(PlayGamesClientConfiguration configuration, AndroidClient androidClient)
         {
             this.configuration = configuration;
+            string path = Folder == null ? null : Path.Combine(Folder, "leaderboards.txt");
+            foreach (string line in path != null && File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+                leaderboards[line.Split(' ')[0]] = long.Parse(line.Split(' ')[1]);
+            path = Folder == null ? null : Path.Combine(Folder, "achievements.txt");
+            foreach (string line in path != null && File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+            {
+                string[] parts = line.Split(' ');
+                achievements[parts[0]] = new Achievement { revealed = bool.Parse(parts[1]), unlocked = bool.Parse(parts[2]), steps = int.Parse(parts[3]) };
+            }
         }
 
         public void Authenticate(Action<bool> callback)
@@ -70,6 +80,7 @@ namespace GooglePlayGames.Native
         {
             if (signedIn && (!leaderboards.TryGetValue(board, out long best) || score > best))
                 leaderboards[board] = score;
+            Keep();
             callback(signedIn);
         }
 
@@ -77,6 +88,7 @@ namespace GooglePlayGames.Native
         {
             if (signedIn)
                 Get(achievementId).revealed = Get(achievementId).unlocked = true;
+            Keep();
             callback(signedIn);
         }
 
@@ -84,6 +96,7 @@ namespace GooglePlayGames.Native
         {
             if (signedIn)
                 Get(achievementId).revealed = true;
+            Keep();
             callback(signedIn);
         }
 
@@ -91,6 +104,7 @@ namespace GooglePlayGames.Native
         {
             if (signedIn)
                 Get(achievementId).steps += steps;
+            Keep();
             callback(signedIn);
         }
 
@@ -167,6 +181,21 @@ namespace GooglePlayGames.Native
         private static string Folder
         {
             get { return Application.persistentDataPath == null ? null : Path.Combine(Application.persistentDataPath, "cloud"); }
+        }
+
+        private void Keep()
+        {
+            if (Folder == null)
+                return;
+            Directory.CreateDirectory(Folder);
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, long> board in leaderboards)
+                lines.Add(board.Key + " " + board.Value);
+            File.WriteAllLines(Path.Combine(Folder, "leaderboards.txt"), lines);
+            lines.Clear();
+            foreach (KeyValuePair<string, Achievement> a in achievements)
+                lines.Add(a.Key + " " + a.Value.revealed + " " + a.Value.unlocked + " " + a.Value.steps);
+            File.WriteAllLines(Path.Combine(Folder, "achievements.txt"), lines);
         }
 
         private SavedFile Open(string filename)
