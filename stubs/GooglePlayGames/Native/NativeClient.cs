@@ -54,15 +54,19 @@ namespace GooglePlayGames.Native
         public NativeClient(PlayGamesClientConfiguration configuration, AndroidClient androidClient)
         {
             this.configuration = configuration;
-            string path = Folder == null ? null : Path.Combine(Folder, "leaderboards.txt");
-            foreach (string line in path != null && File.Exists(path) ? File.ReadAllLines(path) : new string[0])
-                leaderboards[line.Split(' ')[0]] = long.Parse(line.Split(' ')[1]);
-            path = Folder == null ? null : Path.Combine(Folder, "achievements.txt");
-            foreach (string line in path != null && File.Exists(path) ? File.ReadAllLines(path) : new string[0])
-            {
-                string[] parts = line.Split(' ');
+            foreach (string[] parts in Kept("leaderboards.txt"))
+                leaderboards[parts[0]] = long.Parse(parts[1]);
+            foreach (string[] parts in Kept("achievements.txt"))
                 achievements[parts[0]] = new Achievement { revealed = bool.Parse(parts[1]), unlocked = bool.Parse(parts[2]), steps = int.Parse(parts[3]) };
-            }
+        }
+
+        // The words of each line of a file that Keep wrote; none where there is no such file.
+        private static IEnumerable<string[]> Kept(string name)
+        {
+            string path = Folder == null ? null : Path.Combine(Folder, name);
+            if (path != null && File.Exists(path))
+                foreach (string line in File.ReadAllLines(path))
+                    yield return line.Split(' ');
         }
 
         public void Authenticate(Action<bool> callback)
