@@ -93,7 +93,7 @@ public class AdsManager
     }
 
     /// <summary>
-    /// Finished and skipped both continue. A failed ad never calls the continuation.
+    /// Finished, skipped and failed ads all continue, so the game over flow never stalls.
     /// </summary>
     private void HandleShowResultAd(ShowResult result)
     {
@@ -103,6 +103,7 @@ public class AdsManager
                 afterAdsDelegate();
                 break;
             case ShowResult.Skipped:
+            case ShowResult.Failed:
                 afterAdsDelegate();
                 break;
         }

@@ -15,7 +15,7 @@ public class SceneAnimation : MonoBehaviour {
      private float alpha = 1f;
 
      void OnGUI() {
-         alpha += fadeDir * animationSpeed * Time.deltaTime;
+         alpha += fadeDir * animationSpeed * Time.unscaledDeltaTime;
          alpha = Mathf.Clamp01(alpha);
          GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
          // A lower GUI.depth draws on top, so -1000 keeps the overlay above other OnGUI content.
@@ -25,7 +25,7 @@ public class SceneAnimation : MonoBehaviour {
 
      public float StartAnimation(int direction) {
          fadeDir = direction;
-         return(animationSpeed);
+         return(1f / animationSpeed);
      }
 
      void OnEnable() {

@@ -31,10 +31,11 @@ public class ScenesManager : MonoBehaviour
             Destroy(this);
     }
 
-    IEnumerator WaitForAnim()
+    IEnumerator WaitForAnim(System.Action loadScene)
     {
         float animTime = GameObject.Find("Manager").GetComponent<SceneAnimation>().StartAnimation(START_SCENE);
-        yield return new WaitForSeconds(animTime);
+        yield return new WaitForSecondsRealtime(animTime);
+        loadScene();
     }
 
     void OnEnable()
@@ -55,32 +56,27 @@ public class ScenesManager : MonoBehaviour
 
     public void LoadStartScene()
     {
-        WaitForAnim();
-        SceneManager.LoadScene(START_SCENE);
+        StartCoroutine(WaitForAnim(() => SceneManager.LoadScene(START_SCENE)));
     }
 
     public void LoadChooseScene()
     {
-        WaitForAnim();
-        SceneManager.LoadScene(CHOOSE_SCENE);
+        StartCoroutine(WaitForAnim(() => SceneManager.LoadScene(CHOOSE_SCENE)));
     }
 
     public void StartGame()
     {
-        WaitForAnim();
-        SceneManager.LoadScene(GAME_SCENE);
+        StartCoroutine(WaitForAnim(() => SceneManager.LoadScene(GAME_SCENE)));
     }
 
     public void LoadPreviousScene()
     {
-        WaitForAnim();
-        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);
+        StartCoroutine(WaitForAnim(() => SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1)));
     }
 
     public void ReloadScene()
     {
-        WaitForAnim();
-        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        StartCoroutine(WaitForAnim(() => SceneManager.LoadScene(SceneManager.GetActiveScene().name)));
     }
 
 }

@@ -130,6 +130,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameTime * Engine.timeScale; } }
+        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
 
         public static float timeScale
@@ -273,6 +274,17 @@ namespace UnityEngine
         public WaitForSeconds(float seconds)
         {
             this.seconds = seconds;
+        }
+    }
+
+    /// <summary>Waits in real time, which goes on while timeScale is 0.</summary>
+    public class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal float seconds;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            seconds = time;
         }
     }
 

@@ -18,7 +18,7 @@ public class MenuTests
         Play.Start();
         Play.SaveLocal(new PlayerData { cashPoints = 400, boughtCarTypes = new List<int> { Car.DRIFT_CAR } });
         Play.Boot(start: false);
-        Play.Tap("Play");
+        Play.ChangeScene("Play");
 
         Assert.Equal("400", Play.Text("Coins"));
         Assert.Equal("Sprites/ChooseMenu/frame3", Frame("Car 2"));
@@ -36,7 +36,7 @@ public class MenuTests
         Assert.Equal(1.1f, Play.Find<Transform>("Car 2").localScale.x, 3);
         Assert.Equal(1f, Play.Find<Transform>("Car 1").localScale.x, 3);
         Assert.Equal(Car.DRIFT_CAR, Play.Saved().selectedCarType);
-        Play.Tap("Start");
+        Play.ChangeScene("Start");
         Assert.True(Play.Shown("DriftCar(Clone)"));
         Play.Car.transform.position = new Vector3(100, -5.6f, 0);
         Engine.Run(2.1f);
@@ -48,7 +48,7 @@ public class MenuTests
     {
         Play.Boot();
         GameStateManager.Instance.CashPoints = 400;
-        Play.Tap("Play");
+        Play.ChangeScene("Play");
         Play.Tap("Buy Car 2");
         Assert.Equal("Buy Drift Car?", Play.Text("Car Buy Text"));
         Play.Tap("Yes");
@@ -78,7 +78,7 @@ public class MenuTests
     public void CoinShop_TheStoreAnswersUnpaid()
     {
         Play.Boot();
-        Play.Tap("Play");
+        Play.ChangeScene("Play");
         Play.Tap("Shop");
         Play.Tap("Silver Box");
 
@@ -95,7 +95,7 @@ public class MenuTests
     public void CoinShop_APaidBoxAddsItsCashAndUnlocksItsAchievement(string box, int cash, string achievement)
     {
         Play.Boot();
-        Play.Tap("Play");
+        Play.ChangeScene("Play");
         Play.Tap("Shop");
         UnityPurchasing.TestPays = true;
         Play.Tap(box);
@@ -113,7 +113,7 @@ public class MenuTests
     public void CoinShop_RestoreRunsOnApplePlatformsOnly(RuntimePlatform platform, string said)
     {
         Play.Boot();
-        Play.Tap("Play");
+        Play.ChangeScene("Play");
         Play.Tap("Shop");
         Application.platform = platform;
         Play.Tap("Restore");
@@ -151,8 +151,8 @@ public class MenuTests
         Assert.DoesNotContain(Play.PrintedSince(before), l => l.StartsWith("[sound]"));
 
         Play.Until(() => Play.Shown("Game Over Popup"), 60);
-        Play.Tap("Back");
-        Play.Tap("Back");
+        Play.ChangeScene("Back");
+        Play.ChangeScene("Back");
         Assert.Equal("Sprites/Menu/sound_off", Play.Find<Image>("Sound").sprite.name);
         Play.Tap("Sound");
         Assert.Equal("Sprites/Menu/sound_on", Play.Find<Image>("Sound").sprite.name);
@@ -162,20 +162,24 @@ public class MenuTests
         Assert.Equal(new[] { "[sound] Sounds/click", "[sound] Sounds/gameplay" }, Play.PrintedSince(before).Where(l => l.StartsWith("[sound]")).Distinct());
         Play.Until(() => Play.Shown("Game Over Popup"), 60);
         before = Engine.Printed.Count;
-        Play.Tap("Back");
+        Play.ChangeScene("Back");
         Assert.Contains("[sound] Sounds/menu", Play.PrintedSince(before));
     }
 
     [Fact]
-    public void SceneMoves_FadeInOnEachLoad_AndBackGoesToThePreviousScene()
+    public void SceneMoves_FadeOutBeforeTheLoadAndInAfterIt_AndBackGoesToThePreviousScene()
     {
         Play.Boot();
-        Play.Tap("Play");
+        Play.ChangeScene("Play");
+        Assert.Equal(2, Play.Scene);
         Assert.InRange(GUI.color.a, 0.9f, 0.999f);
         Engine.Run(2.5f);
         Assert.Equal(0f, GUI.color.a);
 
         Play.Tap("Back");
+        Assert.Equal(2, Play.Scene);
+        Assert.InRange(GUI.color.a, 0.01f, 0.03f);
+        Engine.Run(2);
         Assert.Equal(1, Play.Scene);
         Assert.InRange(GUI.color.a, 0.9f, 0.999f);
     }

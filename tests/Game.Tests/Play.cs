@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -69,6 +70,19 @@ public static class Play
         Assert.DoesNotContain(Engine.Printed.Skip(before), l => l.StartsWith("[host]"));
     }
 
+    /// <summary>Taps a button that changes the scene, then runs the frames of the fade out until the
+    /// scene has loaded, and one more, in which it starts.</summary>
+    public static void ChangeScene(string name)
+    {
+        bool loaded = false;
+        UnityAction<Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded = true;
+        SceneManager.sceneLoaded += onLoaded;
+        Tap(name);
+        Until(() => loaded, 3);
+        SceneManager.sceneLoaded -= onLoaded;
+        Engine.Frame();
+    }
+
     public static T Find<T>(string name)
     {
         GameObject g = GameObject.Find(name);
@@ -94,8 +108,8 @@ public static class Play
     /// <summary>From the start scene through the choose scene into a round.</summary>
     public static void Round()
     {
-        Tap("Play");
-        Tap("Start");
+        ChangeScene("Play");
+        ChangeScene("Start");
         Assert.Equal(3, Scene);
     }
 

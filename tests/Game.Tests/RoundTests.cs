@@ -134,10 +134,13 @@ public class RoundTests
         Assert.False(Play.Shown("Pause Panel"));
     }
 
-    [Fact]
-    public void Replay_RecordsTheScore_AndEveryThirdGameOf15OrMoreShowsAnInterstitialFirst()
+    [Theory]
+    [InlineData(ShowResult.Finished)]
+    [InlineData(ShowResult.Failed)]
+    public void Replay_RecordsTheScore_AndEveryThirdGameOf15OrMoreShowsAnInterstitialFirst(ShowResult interstitial)
     {
         Play.Boot();
+        Advertisement.TestResult = interstitial;
         Play.Round();
         int total = 0;
         for (int game = 1; game <= 3; game++)
@@ -145,7 +148,7 @@ public class RoundTests
             Play.RideTo(15);
             int score = Play.Points, before = Engine.Printed.Count;
             total += score;
-            Play.Tap("Replay");
+            Play.ChangeScene("Replay");
 
             Assert.Equal(score, GameStateManager.Instance.LastScore);
             Assert.Equal(total, GameStateManager.Instance.TotalScore);
@@ -171,7 +174,7 @@ public class RoundTests
         Play.Round();
         Play.RideTo(40);
         int points = Play.Points;
-        Play.Tap("Watch Ad");
+        Play.ChangeScene("Watch Ad");
 
         Assert.Contains("[ad] rewardedVideo", Engine.Printed);
         Assert.Equal(points, Play.Points);
@@ -181,7 +184,7 @@ public class RoundTests
         Play.Until(() => Play.Shown("Game Over Popup"), 60);
         Assert.False(Play.Find<Button>("Watch Ad").interactable);
 
-        Play.Tap("Replay");
+        Play.ChangeScene("Replay");
         Play.Until(() => Play.Shown("Game Over Popup"), 60);
         Assert.True(Play.Find<Button>("Watch Ad").interactable);
     }
@@ -220,7 +223,10 @@ public class RoundTests
         Play.Round();
         Play.Until(() => Play.Shown("Game Over Popup"), 60);
         int score = Play.Points;
-        Play.Tap("Back");
+        // The round runs on behind the popup while the scene fades out; off the road the car meets
+        // no other obstacle.
+        Play.Car.transform.position = new Vector3(100, -5.6f, 0);
+        Play.ChangeScene("Back");
 
         Assert.Equal(2, Play.Scene);
         Assert.Equal(score, GameStateManager.Instance.HighScore);
