@@ -74,8 +74,8 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Invokes the onClick of the active, interactable button of that name, then runs two frames,
-    /// so that a scene it opens has loaded and started.
+    /// Invokes the onClick of the active, interactable button of that name, then runs two frames.
+    /// A scene it opens loads only after the scene's fade out, 2 s later.
     /// </summary>
     public static void Tap(string name)
     {
