@@ -61,7 +61,7 @@ public class CarMove : MonoBehaviour
             {
                 sliderPointer -= sliderPointerStep;
             }
-            if (Mathf.Abs(Mathf.Abs(sliderPointer - slider.value)) < 0.15f)
+            if (Mathf.Abs(sliderPointer - slider.value) < 0.15f)
             {
                 sliderPointer = slider.value;
             }

@@ -33,7 +33,7 @@ public class CollectableManager : MonoBehaviour {
 
         // Overwrites the prefab field with the spawned copy, so it refers to the scene instance
         // afterwards.
-        coinPrefab = Instantiate(coinPrefab, Vector2.zero, Quaternion.identity) as GameObject;
+        coinPrefab = Instantiate(coinPrefab, Vector2.zero, Quaternion.identity);
         coinCollectable = coinPrefab.GetComponent<Collectable>();
         // Start is called directly so the collectable is set up before Reposition runs.
         coinCollectable.Start();

@@ -54,8 +54,7 @@ public class GameOverPopup : Popup
     {
         GameStateManager.Instance.GameOver(score);
         gameStateManager.restartedGame = false;
-        AdsManager.AfterAdsDelegate afterAds = new AdsManager.AfterAdsDelegate(ReloadScene);
-        adsManager.ShowAdWithSkip(afterAds);
+        adsManager.ShowAdWithSkip(ReloadScene);
     }
 
     /// <summary>
@@ -64,8 +63,7 @@ public class GameOverPopup : Popup
     public void WatchAd()
     {
         AdsManager.Instance.ResetCounter();
-        AdsManager.AfterAdsDelegate afterAds = new AdsManager.AfterAdsDelegate(AfterAdsContinue);
-        adsManager.ShowRewardedAd(afterAds);
+        adsManager.ShowRewardedAd(AfterAdsContinue);
     }
 
     public void Back()

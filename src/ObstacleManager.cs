@@ -73,7 +73,7 @@ public class ObstacleManager : MonoBehaviour
 
         foreach (GameObject g in obstacleList)
         {
-            GameObject obstacleObject = Instantiate(g, Vector2.zero, g.transform.localRotation) as GameObject;
+            GameObject obstacleObject = Instantiate(g, Vector2.zero, g.transform.localRotation);
             obstacleObject.transform.SetParent(obstacleParent, false);
             Obstacle obstacle = obstacleObject.GetComponent<Obstacle>();
             if (obstacle is SingleStatic || obstacle is DoubleStatic) // OBSTACLE LIST

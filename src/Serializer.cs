@@ -23,8 +23,7 @@ public static class Serializer
 			try
 			{
 				MemoryStream stream = new MemoryStream(Convert.FromBase64String(data));
-				T obj = bf.Deserialize(stream) as T;
-				return obj;
+				return bf.Deserialize(stream) as T;
 			}
 			catch (Exception ex)
 			{

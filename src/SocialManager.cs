@@ -558,12 +558,8 @@ public class SocialManager : MonoBehaviour
             SaveToLocal();
             byte[] dataToSave = Serializer.ToByteArray<PlayerData>(GameStateManager.Instance.LoadPlayerData(false));
 
-            SavedGameMetadataUpdate updatedMetadata;
-
             // No description or playtime is set, so the metadata update is empty.
-            var metadataUpdateBuilder = new SavedGameMetadataUpdate.Builder();
-
-            updatedMetadata = metadataUpdateBuilder.Build();
+            SavedGameMetadataUpdate updatedMetadata = new SavedGameMetadataUpdate.Builder().Build();
 
             GetPGP().SavedGame.CommitUpdate(game, updatedMetadata, dataToSave, OnDataSaved);
         }
