@@ -36,7 +36,7 @@ public class Ball : Obstacle
 	
 	public override float GetYoffset (Obstacle previous)
 	{
-		return Random.Range(MIN_BALL_DISTANCE, 8f);
+		return Random.Range(MIN_BALL_DISTANCE, MAX_BALL_DISTANCE);
 	}
 
 	public override void Init()

@@ -33,7 +33,7 @@ public class ScenesManager : MonoBehaviour
 
     IEnumerator WaitForAnim(System.Action loadScene)
     {
-        float animTime = GameObject.Find("Manager").GetComponent<SceneAnimation>().StartAnimation(START_SCENE);
+        float animTime = GameObject.Find("Manager").GetComponent<SceneAnimation>().StartAnimation(1);
         yield return new WaitForSecondsRealtime(animTime);
         loadScene();
     }

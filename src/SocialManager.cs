@@ -589,13 +589,13 @@ public class SocialManager : MonoBehaviour
                     }
                     return;
                 }
-                PlayerData primitive = Serializer.FromByteArray<PlayerData>(gameData);
+                PlayerData cloudData = Serializer.FromByteArray<PlayerData>(gameData);
                 PlayerData local = GameStateManager.Instance.LoadPlayerData(false);
                 // The cloud copy wins ties and replaces the whole of local player data, not just
                 // the score.
-                if (primitive.highScore >= local.highScore)
+                if (cloudData.highScore >= local.highScore)
                 {
-                    GameStateManager.Instance.UpdatePlayerData(primitive, true);
+                    GameStateManager.Instance.UpdatePlayerData(cloudData, true);
                 }
                 isCloudDataloaded = true;
                 if (cl != null)

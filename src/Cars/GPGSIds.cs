@@ -1,7 +1,7 @@
 namespace Cars
 {
 	/// <summary>
-	/// Same achievement ids as CarsGPGSIds in the Cars namespace, without the leaderboard entry;
+	/// Same achievement ids as CarsGPGSIds outside the Cars namespace, without the leaderboard entry;
 	/// both copies need to stay in step.
 	/// </summary>
 	public static class GPGSIds
